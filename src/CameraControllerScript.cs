@@ -64,6 +64,11 @@ public class CameraControllerScript : MonoBehaviour {
             float xRot = rotationSpeed * Input.GetAxis("Mouse X");
             float yRot = rotationSpeed * Input.GetAxis("Mouse Y");
 
+            //Invert rotation if desired
+            if (invertVerticalRotation) {
+                yRot = -yRot;
+            }
+
             //Check for vertical rotation limits
             if(cameraOrbit.eulerAngles.x > 0f && cameraOrbit.eulerAngles.x < 180f && cameraOrbit.eulerAngles.x - yRot >= verticalRotationTopLimit) {
                 yRot = 0f;
@@ -71,13 +76,6 @@ public class CameraControllerScript : MonoBehaviour {
 
             if (cameraOrbit.eulerAngles.x > 180f && cameraOrbit.eulerAngles.x < 360f && cameraOrbit.eulerAngles.x - yRot <= verticalRotationBottomLimit) {
                 yRot = 0f;
-            }
-
-            //Invert rotation if desired
-            if (invertVerticalRotation) {
-                // The limits are checked before inversion, so with inversion on the clamp tests
-                // the opposite direction to the one applied.
-                yRot = -yRot;
             }
 
             if(invertHorizontalRotation) {
