@@ -127,7 +127,7 @@ public class Host {
     }
 
     private static string PanelTexts(MonoBehaviour panel) => string.Join(" | ",
-        new[] { "_bodyNameText", "_diameterText", "_massText", "_semiMajorAxisText" }.Select(t => ((Text)SolarScene.Get(panel, t)).text));
+        SolarScene.PanelTextFields.Select(t => ((Text)SolarScene.Get(panel, t)).text));
 
     /// <summary>The screen in words.</summary>
     private void Show() {

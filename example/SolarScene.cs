@@ -15,6 +15,9 @@ public class SolarScene {
     public readonly OrbitalRotationScript Clouds;
     public readonly RotationPeriodScript Rings;
 
+    /// <summary>The four text fields that both panels have: name, diameter, mass and semi-major axis.</summary>
+    public static readonly string[] PanelTextFields = { "_bodyNameText", "_diameterText", "_massText", "_semiMajorAxisText" };
+
     public SolarScene() {
         EngineLoop.NewScene();
 
@@ -139,7 +142,7 @@ public class SolarScene {
     private static GameObject Panel<T>(string name) where T : MonoBehaviour {
         var panel = new GameObject(name);
         T controller = panel.AddComponent<T>();
-        foreach (string text in new[] { "_bodyNameText", "_diameterText", "_massText", "_semiMajorAxisText" }) {
+        foreach (string text in PanelTextFields) {
             Set(controller, text, Child(text, panel.transform).gameObject.AddComponent<Text>());
         }
         EngineLoop.Prefab(panel);
