@@ -141,7 +141,7 @@ public class Host {
         _output.WriteLine("Time scale: " + Scene.GameController.TimeScale.ToString(CultureInfo.InvariantCulture));
         MonoBehaviour panel = OpenPanel();
         _output.WriteLine("Panel: " + (panel == null ? "none" : PanelTexts(panel)));
-        _output.WriteLine("Stars: " + Scene.StarBackground.transform.childCount);
+        _output.WriteLine("Stars: " + ((Transform)SolarScene.Get(Scene.StarBackground, "_starsContainer")).childCount);
     }
 
     private void ShowBody(string name, Transform mesh) {

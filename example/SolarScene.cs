@@ -73,6 +73,7 @@ public class SolarScene {
         Set(StarBackground, "_numStars", 300);
         Set(StarBackground, "_starDistance", 2000f);
         Set(StarBackground, "_starPrefab", star);
+        Set(StarBackground, "_starsContainer", Child("Stars", StarBackground.transform));
     }
 
     public static void Set(object target, string field, object value) => Field(target, field).SetValue(target, value);

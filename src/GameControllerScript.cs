@@ -12,7 +12,7 @@ public class GameControllerScript : MonoBehaviour {
     private Slider          _timeScaleSlider        = null;
 
     /// <summary>
-    /// Inspector edits are limited to 0.1 to 100, and the slider uses the same range.
+    /// Inspector edits are limited to 0.1 to 100, and the slider, read as a fraction of the maximum, gives the same range.
     /// </summary>
     [Range(0.1f,100f)]
     [SerializeField]

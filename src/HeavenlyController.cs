@@ -202,6 +202,9 @@ public class HeavenlyBodyController : MonoBehaviour {
             // first, so this runs only for Construction.
             _parentBodyScale = _parentBody.GetComponent<HeavenlyBodyController>()._bodyMeshScale.localScale.z;
 
+            var parentMass = _parentBody.GetComponent<HeavenlyBodyController>()._mass;
+            _orbitalSpeed = Mathf.Sqrt(_gravConstant * parentMass) * _semiMajorAxis;
+
             if(_refernceFromEarth) {
                 // _refDampeningScale is squared. A dampening of 0.5 quarters the size.
                 float bodyScale = (_refEarthScale / _refEarthDiameter) * _equatorialDiameter * Mathf.Pow(_refDampeningScale,2) * _scaleMultiplier;

@@ -41,7 +41,7 @@ public class starBackgroundScript : MonoBehaviour {
             pos.Normalize();
             pos *= _starDistance;
 
-            GameObject go = Instantiate(_starPrefab, pos, Quaternion.identity, transform);
+            GameObject go = Instantiate(_starPrefab, pos, Quaternion.identity, _starsContainer);
 
             go.transform.localScale *= _starScale;
             // Faces each star toward where the camera starts; stars do not turn as the camera

@@ -60,6 +60,12 @@ public class BodyTests {
         // The Sun's orbit is frozen; its body still spins.
         Assert.Equal(0f, OrbitAngle(scene.Sun));
         Assert.NotEqual(0f, Play.Get<Transform>(scene.Sun, "_bodyContainer").localRotation.eulerAngles.y);
+
+        // A construction whose orbit is not frozen keeps its place on its orbit.
+        float station = Distance(scene.Earth, scene.Station);
+        SolarScene.Set(scene.Station, "_freezeOrbit", false);
+        play.Run("frames 10");
+        Assert.Equal(station, Distance(scene.Earth, scene.Station), 0.001f);
     }
 
     [Fact]
@@ -76,7 +82,7 @@ public class BodyTests {
     [Fact]
     public void TheStarBackgroundPlacesTheSameSkyForTheSameSeed() {
         Vector3[] Stars(SolarScene scene) => UnityEngine.Object.FindObjectsOfType<Transform>()
-            .Where(t => t.parent == scene.StarBackground.transform).Select(t => t.position).ToArray();
+            .Where(t => t.parent == Play.Get<Transform>(scene.StarBackground, "_starsContainer")).Select(t => t.position).ToArray();
 
         Vector3[] sky = Stars(new Play().Scene);
         Assert.Equal(300, sky.Length);
