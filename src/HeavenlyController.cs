@@ -202,8 +202,7 @@ public class HeavenlyBodyController : MonoBehaviour {
             // first, so this runs only for Construction.
             _parentBodyScale = _parentBody.GetComponent<HeavenlyBodyController>()._bodyMeshScale.localScale.z;
 
-            var parentMass = _parentBody.GetComponent<HeavenlyBodyController>()._mass;
-            _orbitalSpeed = Mathf.Sqrt(_gravConstant * parentMass) * _semiMajorAxis;
+            _orbitalSpeed = Mathf.Sqrt(_gravConstant * _parentBodyController.Mass) * _semiMajorAxis;
 
             if(_refernceFromEarth) {
                 // _refDampeningScale is squared. A dampening of 0.5 quarters the size.
