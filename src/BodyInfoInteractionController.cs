@@ -55,11 +55,11 @@ public class BodyInfoInteractionController : MonoBehaviour {
                 ConstructableController        hitConstruction   = null;
 
                 if (linkToBody != null) {
-                    hitBody = hit.collider.GetComponent<ColliderPointerToBody>()._bodyReference.GetComponent<HeavenlyBodyController>();
+                    hitBody = linkToBody._bodyReference;
                 }
 
                 if (constructionPointer != null) {
-                    hitConstruction = hit.collider.GetComponent<ColliderPointerToConstruction>()._constructableReference.GetComponent<ConstructableController>();
+                    hitConstruction = constructionPointer._constructableReference;
                 }
 
                 // A collider that carries both pointers opens the body panel, because bodies are

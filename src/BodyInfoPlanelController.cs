@@ -92,7 +92,7 @@ public class BodyInfoPlanelController : MonoBehaviour {
 
         // Parenting the rig to the body's children orbit container makes the camera follow that
         // body's orbit.
-        _cameraController.transform.parent = _targetBody.GetComponent<HeavenlyBodyController>().ChildrenOrbitContainer;
+        _cameraController.transform.parent = _targetBody.ChildrenOrbitContainer;
         _cameraController._cameraTarget = _targetBody.transform;
         _cameraController.transform.localPosition = Vector3.zero;
         _cameraController.transform.localScale = new Vector3(1,1,newBodySizeFactor);

@@ -168,16 +168,15 @@ public class HeavenlyBodyController : MonoBehaviour {
             // Moons are children of this container, so it must move with the body.
             _childrenOrbitContainer.localPosition = new Vector3(0f, 0f, distance);
 
-            var parentMass = _parentBody.GetComponent<HeavenlyBodyController>()._mass;
             // Unlike the construction formula, this multiplies by a instead of dividing. Rotation
             // later uses 1 / speed, so farther planets still turn more slowly.
-            _orbitalSpeed = Mathf.Sqrt(_gravConstant * parentMass) * _semiMajorAxis;
-            _orbitalPeriod = Mathf.Sqrt(Mathf.Pow(this._semiMajorAxis, 3));
+            _orbitalSpeed = Mathf.Sqrt(_gravConstant * _parentBodyController.Mass) * _semiMajorAxis;
+            _orbitalPeriod = Mathf.Sqrt(Mathf.Pow(_semiMajorAxis, 3));
 
         } else if(_bodyClass == BodyClass.Moon) {
             // Moon size follows the Earth reference body's scale, so _referenceOfEarthController
             // must be set and scaled for every moon.
-            float bodyScale = (_equatorialDiameter / _referenceOfEarthController.Diameter) * _referenceOfEarthController.BodyScale; ;
+            float bodyScale = (_equatorialDiameter / _referenceOfEarthController.Diameter) * _referenceOfEarthController.BodyScale;
 
             _bodyScale = bodyScale;
 
@@ -186,9 +185,8 @@ public class HeavenlyBodyController : MonoBehaviour {
             //Orbits negatively if retrograde is true
             float dir = (_retrograde) ? -1 : 1;
 
-            var parentMass = _parentBody.GetComponent<HeavenlyBodyController>()._mass;
-            _orbitalSpeed = Mathf.Sqrt(_gravConstant * parentMass) * _semiMajorAxis * dir;
-            _orbitalPeriod = Mathf.Sqrt(Mathf.Pow(this._semiMajorAxis, 3)) * dir;
+            _orbitalSpeed = Mathf.Sqrt(_gravConstant * _parentBodyController.Mass) * _semiMajorAxis * dir;
+            _orbitalPeriod = Mathf.Sqrt(Mathf.Pow(_semiMajorAxis, 3)) * dir;
 
             // Half the parent's scale is one radius in scene units. MoonDistanceScale is squared,
             // so a scale of 2 moves moons 4 times farther.
@@ -200,7 +198,7 @@ public class HeavenlyBodyController : MonoBehaviour {
 
             // Star and Construction both reach this branch. For a star, _bodyClass is caught
             // first, so this runs only for Construction.
-            _parentBodyScale = _parentBody.GetComponent<HeavenlyBodyController>()._bodyMeshScale.localScale.z;
+            _parentBodyScale = _parentBodyController._bodyMeshScale.localScale.z;
 
             _orbitalSpeed = Mathf.Sqrt(_gravConstant * _parentBodyController.Mass) * _semiMajorAxis;
 

@@ -42,7 +42,7 @@ public class mainCameraScript : MonoBehaviour {
     private void SetTarget(Transform g) {
         _target = g;
         // The target must be nested at least two levels deep, or this throws.
-        _targetParent = g.parent.transform.parent.transform;
+        _targetParent = g.parent.parent;
 
         _distFromTarget = Vector3.Distance(_target.position, transform.position);
         _distFromTargetParent = Vector3.Distance(_targetParent.position, transform.position);
@@ -50,7 +50,7 @@ public class mainCameraScript : MonoBehaviour {
         _targetParentAngle = Vector3.Angle(_target.position, transform.position) + Vector3.Angle(transform.position, _targetParent.position);
 
         // Records the camera's offset from the target at start. Update does not use it.
-        _posOffset = transform.position - _target.transform.position;
+        _posOffset = transform.position - _target.position;
     }
     #endregion
 }
