@@ -82,10 +82,10 @@ public class BodyInfoPlanelController : MonoBehaviour {
         // The camera rig's local z scale is the zoom distance. The part beyond the old body's
         // scale is kept as the user's zoom, so the same relative zoom holds on the new body.
         // Example: z 15 on a body of scale 10 gives 5, and a body of scale 3 then gets z 8.
-        float ldss = _cameraController.transform.localScale.z;
+        float zoomDistance = _cameraController.transform.localScale.z;
         // This requires the current camera target to have a HeavenlyBodyController.
         float oldBodyScale = _cameraController._cameraTarget.GetComponent<HeavenlyBodyController>().BodyScale;
-        float oldBodySizeFactor = ldss - oldBodyScale;
+        float oldBodySizeFactor = zoomDistance - oldBodyScale;
 
         float newBodyScale = _targetBody.BodyScale;
         float newBodySizeFactor = oldBodySizeFactor + newBodyScale;

@@ -79,7 +79,7 @@ public class ConstructableController : MonoBehaviour {
     private float           _gravConstant         = 6.673e-11f;
     private float           _refEarthDiameter           = 12760;
     private float           _refEarthSemiMajorAxis      = 149600000;
-    private float           _refEarthMasss              = 5.972e+12f;
+    private float           _refEarthMass               = 5.972e+12f;
     [SerializeField]
     private float            _refEarthScale      = 10;
     [SerializeField]

@@ -39,10 +39,10 @@ public class mainCameraScript : MonoBehaviour {
     #endregion
 
     #region Private Methods
-    private void SetTarget(Transform g) {
-        _target = g;
+    private void SetTarget(Transform target) {
+        _target = target;
         // The target must be nested at least two levels deep, or this throws.
-        _targetParent = g.parent.parent;
+        _targetParent = target.parent.parent;
 
         _distFromTarget = Vector3.Distance(_target.position, transform.position);
         _distFromTargetParent = Vector3.Distance(_targetParent.position, transform.position);
