@@ -81,8 +81,10 @@ public class BodyTests {
 
     [Fact]
     public void TheStarBackgroundPlacesTheSameSkyForTheSameSeed() {
-        Vector3[] Stars(SolarScene scene) => UnityEngine.Object.FindObjectsOfType<Transform>()
-            .Where(t => t.parent == Play.Get<Transform>(scene.StarBackground, "_starsContainer")).Select(t => t.position).ToArray();
+        Vector3[] Stars(SolarScene scene) {
+            Transform container = Play.Get<Transform>(scene.StarBackground, "_starsContainer");
+            return UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == container).Select(t => t.position).ToArray();
+        }
 
         Vector3[] sky = Stars(new Play().Scene);
         Assert.Equal(300, sky.Length);
